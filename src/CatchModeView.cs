@@ -1,0 +1,38 @@
+namespace Briletec
+{
+    using UnityEngine;
+    using Zenject;
+
+    public class CatchModeView : MonoBehaviour
+    {
+        [Inject]
+        private PrefabFactory prefabFactory;
+        public CatchModeCamera CatchModeCamera;
+        public FishView Fish;
+        public FishingLineScript FishingLine;
+        public GameObject ThemeLayer;
+
+        public void Show()
+        {
+            base.gameObject.SetActive(true);
+            this.CatchModeCamera.StartZoomIn();
+        }
+
+        public void InitEnvironment(EnvironmentCategoryEnum environmentCategory)
+        {
+            // The prefab name comes from the enum member's name, so each location needs a matching
+            // "CatchModeTheme_" prefab; otherwise no theme is placed.
+            GameObject obj2 = this.prefabFactory.Create("ui", "CatchModeTheme_" + environmentCategory);
+            if (obj2 != null)
+            {
+                // False keeps the prefab's local layout relative to ThemeLayer.
+                obj2.transform.SetParent(this.ThemeLayer.transform, false);
+            }
+        }
+
+        public void Hide()
+        {
+            base.gameObject.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Xml.Serialization;
+using System.Collections.Generic;
+
+namespace Briletec.Definition
+{
+    /// <summary>
+    /// Element name must match the XML tag; a mismatch leaves CardUpgradeDefinition.CardCost null.
+    /// </summary>
+    [XmlRootAttribute(ElementName = "CardCost")]
+    public class CardCost
+    {
+        /// <summary>
+        /// Repeated IdList elements keep file order; none present gives null.
+        /// </summary>
+        [XmlElementAttribute(ElementName = "IdList")]
+        public List<int> IdList { get; set; }
+    }
+}

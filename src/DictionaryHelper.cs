@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace Briletec
+{
+  public class DictionaryHelper
+  {
+    /// <summary>
+    /// Adds amont to the key's count, starting from amont when the key is new.
+    /// </summary>
+    public static void CountToDictionary<T>(Dictionary<T, int> dictionary, T key, int amont)
+    {
+      if (dictionary.ContainsKey(key))
+        dictionary[key] += amont;
+      else
+        dictionary[key] = amont;
+    }
+  }
+}
