@@ -30,7 +30,7 @@ namespace Briletec
         {
             viewName = ScreenNameEnum.AquariumScreen.ToString();
 
-            TabNavigation.Init();
+            TabNavigation.Init(true);
             TabNavigation.TabButtonPressed += OnTabButtonPressed;
         }
 

@@ -444,9 +444,9 @@ namespace Briletec {
             // Below a timeScale of 1, meaning slow motion, the reel gets a larger speed argument,
             // 280 instead of 180.
             if (Time.timeScale < 1f) {
-                ReelView.StartReel(0, 280);
+                ReelView.StartReel(280, 0);
             } else {
-                ReelView.StartReel(0, 180);
+                ReelView.StartReel(180, 0);
             }
 			ReelView.ReelTop.sprite = iconFactory.CreateGenericIcon("CatchMode_Reel_Button");
             reelSound = soundService.PlaySfx(SoundId.GP_DialSpin, true, 0f);
@@ -565,7 +565,7 @@ namespace Briletec {
                     catchModeView.FishingLine.ResultFishGotAway();
                     showOverlayTextSignal.Fire(new ShowOverlayTextSignal.Parameter(text, Color.red));
                     break;
-                case CatchFightResult.Catched:
+                case CatchFightResult.Success:
                     soundService.PlaySfx(SoundId.GP_CatchSuccess);
                     soundService.PlaySfx(SoundId.GetRarityLongSfx(popupProperties.FishLevelItem.Rarity));
                     catchModeView.Fish.ResultSuccess();

@@ -5,7 +5,7 @@ namespace Briletec
   /// <summary>
   /// Small conversions to Unity colors.
   /// </summary>
-  public class ColorHelper
+  public static class ColorHelper
   {
     /// <summary>
     /// Channels are 0-255, e.g. 255, 128, 0 becomes (1, 0.502, 0, 1).
@@ -23,7 +23,7 @@ namespace Briletec
       return color;
     }
 
-    public static Color SetAlpha(Color color, float a)
+    public static Color SetAlpha(this Color color, float a)
     {
       color.a = a;
       return color;

@@ -2,12 +2,12 @@ using System.Collections.Generic;
 
 namespace Briletec
 {
-  public class DictionaryHelper
+  public static class DictionaryHelper
   {
     /// <summary>
     /// Adds amont to the key's count, starting from amont when the key is new.
     /// </summary>
-    public static void CountToDictionary<T>(Dictionary<T, int> dictionary, T key, int amont)
+    public static void CountToDictionary<T>(this Dictionary<T, int> dictionary, T key, int amont)
     {
       if (dictionary.ContainsKey(key))
         dictionary[key] += amont;

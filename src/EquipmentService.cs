@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Briletec;
-using Briletec.Assets.Scripts;
 using Briletec.Definition;
 using Briletec.Persistence;
 using Zenject;
@@ -95,7 +94,7 @@ namespace Briletec
         }
 
         /// <summary>
-        /// Only parts whose category matches exactly go in, so NONE-category gear is never part of
+        /// Only parts whose category matches exactly go in, so ALL-category gear is never part of
         /// a set.
         /// </summary>
         private EquipmentSetVO CreateEquipmentSet(EnvironmentCategoryEnum environmentCategory)
@@ -220,7 +219,7 @@ namespace Briletec
         }
 
         /// <summary>
-        /// Unlike the sets, this also takes NONE-category gear, and needs an unlocked card plus
+        /// Unlike the sets, this also takes ALL-category gear, and needs an unlocked card plus
         /// stock or unlimited supply.
         /// </summary>
         public List<EquipmentVO> GetUsableEquipmentList(EquipmentTypeEnum equipmentType, EnvironmentCategoryEnum environmentCategory)
@@ -272,7 +271,7 @@ namespace Briletec
         }
 
         /// <summary>
-        /// Exact category match, so NONE-category gear is left out here unlike the overload above.
+        /// Exact category match, so ALL-category gear is left out here unlike the overload above.
         /// </summary>
         public List<EquipmentVO> GetEquipmentListForExplicitEnvironment(EquipmentTypeEnum equipmentType, RarityEnum rarity, EnvironmentCategoryEnum environmentCategory)
         {

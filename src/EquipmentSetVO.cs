@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Briletec.Assets.Scripts;
 using Briletec.Persistence;
 
 namespace Briletec

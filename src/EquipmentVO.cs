@@ -45,8 +45,8 @@ namespace Briletec
 
         public bool FitsEnvironment(EnvironmentCategoryEnum environmentCategory)
         {
-            // NONE-category gear fits every region.
-            return Definition.EnvironmentCategory == EnvironmentCategoryEnum.NONE ||
+            // ALL-category gear fits every region.
+            return Definition.EnvironmentCategory == EnvironmentCategoryEnum.ALL ||
                    Definition.EnvironmentCategory == environmentCategory;
         }
 

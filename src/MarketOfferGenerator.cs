@@ -82,7 +82,7 @@ namespace Briletec
 			CurrencyType sellCurrency;
 
 			// Legendary and mythical fish sell at fixed prices.
-			if (fishVO.Definition.Rarity >= RarityEnum.Legendary)
+			if (fishVO.Definition.Rarity >= RarityEnum.LEGENDARY)
 			{
 				limitToSell = 1;
 				sellPrice = BalancingValues.MARKET_SELL_PRICE_HC;

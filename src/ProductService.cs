@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Briletec.Gacha;
 using UnityEngine.Purchasing.Security;
 using Zenject;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Briletec.Equipment.View.Popup;
 using Briletec.Persistence;
 using UnityEngine;
 using Zenject;

@@ -30,7 +30,7 @@ namespace Briletec
 			foreach (FishVO fish in fishInSpot)
 			{
 				// not showing mythics
-				if (fish.Rarity < RarityEnum.MYTHIC) {
+				if (fish.Rarity < RarityEnum.SUPREME) {
 					GameObject go = objectPool.GetPooledObject ("ui", "SpotFishListItem");
 					go.transform.SetParent (FishList.transform, false);
 					SpotFishListItemView itemView = go.GetComponent<SpotFishListItemView> ();

@@ -87,9 +87,9 @@ namespace Briletec
 						}
 						break;
 					case TimedQuestTypeEnum.FISH_COUNT_SIZE:
-						// As with rarity, FishSizeEnum order matters; any size at or above the
+						// As with rarity, FishSizeCategoryEnum order matters; any size at or above the
 						// stored one counts.
-						if (fishSizeVO.Size >= (FishSizeEnum)timedQuestItemVO.CounterSpecificId)
+						if (fishSizeVO.FishSizeCategory >= (FishSizeCategoryEnum)timedQuestItemVO.CounterSpecificId)
 						{
 							AddToCounter(timedQuestItemVO, 1);
 						}
@@ -131,7 +131,7 @@ namespace Briletec
 			var dailyChallangeList = timedQuestService.GetTimedQuestList(TimedQuestCategoryEnum.DAILY_CHALLENGE);
 			foreach (var timedQuestItemVO in dailyChallangeList.QuestList)
 			{
-				if (timedQuestItemVO.TimedQuestType == TimedQuestTypeEnum.FISH_COUNT_ID && timedQuestItemVO.QuestStatus == QuestStatusEnum.ACTIVE && fishVO.ItemId == timedQuestItemVO.CounterSpecificId)
+				if (timedQuestItemVO.TimedQuestType == TimedQuestTypeEnum.FISH_COUNT_ID && timedQuestItemVO.QuestStatus == QuestStatusEnum.OPEN && fishVO.ItemId == timedQuestItemVO.CounterSpecificId)
 				{
 					AddToCounter(timedQuestItemVO, 1);
 					return;

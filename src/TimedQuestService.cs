@@ -240,10 +240,10 @@ namespace Briletec
 
 		public void AddToCounter(TimedQuestItemVO timedQuestItemVO, int value)
 		{
-			// Only ACTIVE items change. Once the target is reached, the counter is capped at the
+			// Only OPEN items change. Once the target is reached, the counter is capped at the
 			// target and the item waits to be claimed. Example: 8 of 10 plus 5 gives 10,
 			// REWARD_PENDING.
-			if (timedQuestItemVO.QuestStatus == QuestStatusEnum.ACTIVE)
+			if (timedQuestItemVO.QuestStatus == QuestStatusEnum.OPEN)
 			{
 				timedQuestItemVO.Counter += value;
 				if (timedQuestItemVO.Counter >= timedQuestItemVO.CounterTarget)

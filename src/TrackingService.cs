@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Briletec.Wordings;
 using UnityEngine;
 using UnityEngine.Analytics;
 using Zenject;

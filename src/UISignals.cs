@@ -16,7 +16,7 @@ namespace Briletec
             public readonly ScreenNameEnum ScreenNameEnum;
             public readonly IScreenProperties ScreenProperties;
 
-            public Parameter(ScreenNameEnum screenNameEnum, IScreenProperties screenProperties)
+            public Parameter(ScreenNameEnum screenNameEnum, IScreenProperties screenProperties = null)
             {
                 ScreenNameEnum = screenNameEnum;
                 ScreenProperties = screenProperties;
@@ -31,7 +31,7 @@ namespace Briletec
             public readonly PopupNameEnum PopupNameEnum;
             public readonly IPopupProperties PopupProperties;
 
-            public Parameter(PopupNameEnum popupNameEnum, IPopupProperties popupProperties)
+            public Parameter(PopupNameEnum popupNameEnum, IPopupProperties popupProperties = null)
             {
                 PopupNameEnum = popupNameEnum;
                 PopupProperties = popupProperties;
