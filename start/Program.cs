@@ -52,10 +52,17 @@ namespace Briletec.Start
 			IsLoaded = false;
 			SceneBuildCount++;
 
+			// As the engine loads the scene file before the scene context installs, the scene's
+			// objects exist first; the UI roots stay switched off until they are injected.
+			GameObject canvas = CreateSceneObjects ();
+
 			SceneContext = Context.Create ("SceneContext", ProjectContainer, typeof(MainInstaller));
 			SceneContext.Container.Resolve<ApplicationGameLoadedSignal> ().Listen (OnGameLoaded);
 
-			CreateSceneObjects (SceneContext.Container);
+			foreach (MonoBehaviour behaviour in canvas.GetComponentsInChildren<MonoBehaviour> (true)) {
+				SceneContext.Container.Inject (behaviour);
+			}
+			canvas.SetActive (true);
 
 			SceneContext.Initialize ();
 		}
@@ -67,26 +74,25 @@ namespace Briletec.Start
 
 		/// <summary>
 		/// What the scene file holds besides the contexts: the camera, the loading screen and the
-		/// UI roots. The UI objects are injected before they wake, as the scene context does.
+		/// UI roots (returned switched off). SoundService and its mixer come from SoundInstaller.
 		/// </summary>
-		private static void CreateSceneObjects(DiContainer container)
+		private static GameObject CreateSceneObjects()
 		{
 			GameObject cameraObject = new GameObject ("Main Camera");
 			cameraObject.AddComponent<Camera> ();
 			cameraObject.tag = "MainCamera";
 
 			CreateLoadingScreen ();
-			CreateSoundService ();
 
 			GameObject canvas = new GameObject ("Canvas");
 			canvas.SetActive (false);
 			canvas.AddComponent<Canvas> ();
-			container.Inject (AddChild<ScreenLayerController> (canvas));
-			container.Inject (AddChild<PanelLayerController> (canvas));
-			container.Inject (AddChild<PopupLayerController> (canvas));
-			container.Inject (AddChild<OverlayLayerController> (canvas));
-			container.Inject (AddChild<TouchDispatcher> (canvas));
-			canvas.SetActive (true);
+			AddChild<ScreenLayerController> (canvas);
+			AddChild<PanelLayerController> (canvas);
+			AddChild<PopupLayerController> (canvas);
+			AddChild<OverlayLayerController> (canvas);
+			AddChild<TouchDispatcher> (canvas);
+			return canvas;
 		}
 
 		private static T AddChild<T>(GameObject parent) where T : Component
@@ -114,20 +120,6 @@ namespace Briletec.Start
 			loadingScreen.VersionText = versionText.AddComponent<TMPro.TextMeshProUGUI> ();
 
 			root.AddComponent<ShowLoadingScreen> ();
-		}
-
-		/// <summary>
-		/// The scene's SoundService with the mixer and mixer groups its serialized fields point
-		/// to; SoundInstaller binds it from the hierarchy.
-		/// </summary>
-		private static void CreateSoundService()
-		{
-			GameObject soundObject = new GameObject ("SoundService");
-			SoundService soundService = soundObject.AddComponent<SoundService> ();
-			soundService.AudioMixer = new UnityEngine.Audio.AudioMixer ();
-			soundService.MusicMixerGroup = new UnityEngine.Audio.AudioMixerGroup ();
-			soundService.SfxMixerGroup = new UnityEngine.Audio.AudioMixerGroup ();
-			soundService.AmbientMixerGroup = new UnityEngine.Audio.AudioMixerGroup ();
 		}
 
 		public static T Resolve<T>()

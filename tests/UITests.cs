@@ -1,0 +1,51 @@
+using Briletec.Start;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Briletec.Tests
+{
+    public class UITests : GameTest
+    {
+        private static T AddChild<T>(GameObject parent) where T : Component
+        {
+            GameObject child = new GameObject(typeof(T).Name);
+            child.transform.SetParent(parent.transform, false);
+            return child.AddComponent<T>();
+        }
+
+        [Fact]
+        public void PopupControllerOpensAHeldPopupWithItsPropertiesAndCountsIt()
+        {
+            // The popup layer as the scene holds it: an alert popup with its buttons and texts.
+            GameObject layer = new GameObject("PopupLayer");
+            GameObject popup = new GameObject("AlertPopup");
+            popup.SetActive(false);
+            popup.transform.SetParent(layer.transform, false);
+            AlertPopupView view = popup.AddComponent<AlertPopupView>();
+            view.CloseButton = AddChild<Button>(popup);
+            view.OkButton = AddChild<Button>(popup);
+            view.TitleText = AddChild<TextMeshProUGUI>(popup);
+            view.CopyText = AddChild<TextMeshProUGUI>(popup);
+            view.OkButtonText = AddChild<TextMeshProUGUI>(popup);
+            Game.SceneContainer.Inject(view);
+            popup.SetActive(true);
+            Game.SceneContainer.Inject(layer.AddComponent<PopupLayerController>());
+            Assert.False(popup.activeSelf);
+
+            bool okPressed = false;
+            Get<OpenPopupSignal>().Fire(new OpenPopupSignal.Parameter(PopupNameEnum.AlertPopup,
+                new AlertPopupProperties("Title", "Copy", () => okPressed = true)));
+
+            Assert.True(popup.activeSelf);
+            Assert.Equal("Copy", view.CopyText.text);
+            Assert.Equal(1, Get<UIModel>().ActivePopups);
+
+            view.OkButton.onClick.Invoke();
+            Assert.True(okPressed);
+            Assert.False(popup.activeSelf);
+            Assert.Equal(0, Get<UIModel>().ActivePopups);
+        }
+    }
+}
