@@ -104,10 +104,6 @@ namespace Briletec
 
 		private IEnumerator GameLoaded()
 		{
-			// The lessons are registered only now, after InitGameSystemsStep restored the completed
-			// ones from the save.
-			this.lessonService.InitLessons ();
-
 			this.applicationService.SetFrameRate (TargetFrameRate);
 			this.applicationService.StartSession ();
 

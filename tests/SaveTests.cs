@@ -1,0 +1,298 @@
+using System;
+using System.IO;
+using System.Linq;
+using Briletec.Start;
+using Newtonsoft.Json.Linq;
+using PlayFab.ClientModels;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Briletec.Tests
+{
+    /// <summary>
+    /// Saves and account, leaderboards, name and language (issue 13, jobs 1-4).
+    /// </summary>
+    public class SaveTests : GameTest, IDisposable
+    {
+        /// <summary>The game's log since the last NewInstall (Debug.Log writes to the console).</summary>
+        private readonly StringWriter log = new StringWriter();
+        private readonly TextWriter console = Console.Out;
+
+        public SaveTests()
+        {
+            Console.SetOut(log);
+        }
+
+        public new void Dispose()
+        {
+            Console.SetOut(console);
+            base.Dispose();
+        }
+
+        [Fact]
+        public void LocalSaverWritesAtMostEveryTenSecondsAndOnPause()
+        {
+            PlayThroughTheLessons();
+            int saved = SavedSc();
+            Get<CurrencyService>().AddCurrency(CurrencyType.SC, 1234);
+
+            // The end of the lessons wrote the save; the next write waits ten seconds of the
+            // device clock, or for the pause.
+            Seconds(3);
+            Assert.Equal(saved, SavedSc());
+
+            EngineLoop.SendApplicationPause(true);
+            Frames(1);
+            Assert.Equal(saved + 1234, SavedSc());
+        }
+
+        [Fact]
+        public void PlayFabSaverUploadsTheChangedPartsAndTheNextStartKeepsTheLocalSave()
+        {
+            PlayThroughTheLessons();
+            Get<CurrencyService>().AddCurrency(CurrencyType.SC, 1234);
+            Frames(3);
+
+            JObject account = ServerAccount();
+            Assert.Contains("1234", (string)account["Data"]["CurrencyServicePO"]["Value"]);
+            Assert.Null(account["Data"]["FishServicePO"]);
+            EngineLoop.SendApplicationPause(true);
+            Frames(1);
+            Assert.Equal((uint)account["DataVersion"], (uint)SaveFile()["UserDataVersion"]);
+
+            Boot();
+            Assert.Contains("Local matches the remote data version. Use local save", log.ToString());
+            Assert.Equal(1234, Get<CurrencyService>().GetCurrency(CurrencyType.SC).Amount);
+        }
+
+        [Fact]
+        public void AFreshInstallWithTheSameCustomIdGetsTheRemoteSaveBack()
+        {
+            PlayThroughTheLessons();
+            Get<CurrencyService>().AddCurrency(CurrencyType.SC, 1234);
+            Frames(3);
+            string customId = Get<CustomIdService>().CustomId;
+
+            NewInstall("fresh", customId);
+
+            Assert.Contains("ServerData is newer. Use remote save", log.ToString());
+            Assert.Equal(1234, Get<CurrencyService>().GetCurrency(CurrencyType.SC).Amount);
+            Assert.Null(Get<LessonService>().ActiveLesson);
+            Assert.Equal(1234, SavedSc());
+        }
+
+        [Fact]
+        public void ALocalSaveThatCannotBeParsedIsReplacedByANewOne()
+        {
+            PlayThroughTheLessons();
+            Get<CurrencyService>().AddCurrency(CurrencyType.SC, 1234);
+            Frames(3);
+            File.WriteAllText(SaveFilePath(), "{ \"PlayFabId\": ");
+
+            Boot();
+
+            Assert.Contains("Failed to parse local save", log.ToString());
+            Assert.Contains("No local save found. Create empty", log.ToString());
+            Assert.Equal(1234, Get<CurrencyService>().GetCurrency(CurrencyType.SC).Amount);
+            Assert.Equal(1234, SavedSc());
+        }
+
+        [Fact]
+        public void LeaderboardsRankTheSubmittedScoresAndOpenARowsPlayer()
+        {
+            string first = Get<PlayFabService>().PlayFabId;
+            Get<PlayerService>().AddXp(500);
+            int firstXp = Get<PlayerService>().Xp;
+            Get<LeaderboardService>().SubmitLeaderBoardScore(LeaderboardId.Spot_100, 70);
+            Frames(2);
+            NewInstall("second", null);
+            string second = Get<PlayFabService>().PlayFabId;
+            Get<PlayerService>().AddXp(900);
+            Get<LeaderboardService>().SubmitLeaderBoardScore(LeaderboardId.Spot_100, 40);
+            Frames(2);
+
+            PlayFabLeaderboardVO ranking = LoadLeaderboard(LeaderboardId.GlobalRanking);
+            Assert.Equal(new[] { second, first }, ranking.Top3Entries.Select(e => e.PlayFabId));
+            PlayFabLeaderboardVO spotRanking = LoadLeaderboard(LeaderboardId.Spot_100);
+            Assert.Equal(new[] { first, second }, spotRanking.Top3Entries.Select(e => e.PlayFabId));
+            Assert.Equal(1, spotRanking.OwnRank);
+
+            GetPlayerCombinedInfoResultPayload profile = null;
+            Get<PlayFabService>().PlayerProfileResult += (success, payload) => profile = payload;
+            Get<PlayFabService>().GetOtherPlayerProfile(spotRanking.Top3Entries[0].PlayFabId);
+            Frames(2);
+            Assert.Equal(first, profile.AccountInfo.PlayFabId);
+            Assert.Contains(profile.PlayerStatistics, s => s.StatisticName == "BestFisherman" && s.Value == firstXp);
+        }
+
+        [Fact]
+        public void ChangeNamePopupSavesTheName()
+        {
+            ChangeNamePopupView popup = OpenChangeNamePopup();
+
+            popup.PlayerNameInput.text = "Angler";
+            popup.OkButton.onClick.Invoke();
+            Frames(2);
+
+            Assert.False(popup.gameObject.activeSelf);
+            Assert.Equal("Angler", (string)ServerAccount()["DisplayName"]);
+            Assert.Equal("Angler", (string)SaveFile()["DisplayName"]);
+        }
+
+        [Fact]
+        public void ChangeNamePopupShowsTheAlertWhenTheNameIsTaken()
+        {
+            Get<PlayFabService>().UpdateUserTitleDisplayName("Angler", false);
+            Frames(2);
+            NewInstall("second", null);
+            ChangeNamePopupView popup = OpenChangeNamePopup();
+            string guestName = popup.PlayerNameInput.text;
+
+            AlertPopupProperties alert = AlertAfterOk(popup, "angler");
+
+            Assert.Equal(L10N.GetTextId("Error_UsernameNotAvailable"), alert.Copy);
+            Assert.Equal(guestName, popup.PlayerNameInput.text);
+            Assert.Null((string)ServerAccount()["DisplayName"]);
+            alert.OkButtonAction();
+            Assert.True(popup.PlayerNameInput.interactable);
+        }
+
+        [Fact]
+        public void ChangeNamePopupShowsTheErrorAlertWhenTheNameIsEmpty()
+        {
+            ChangeNamePopupView popup = OpenChangeNamePopup();
+
+            AlertPopupProperties alert = AlertAfterOk(popup, "");
+
+            Assert.Equal("InvalidParams", alert.Copy);
+            Assert.True(popup.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ChoosingALanguageSavesItAndRebuildsTheSceneInIt()
+        {
+            GameObject item = new GameObject("LanguageListItem");
+            item.SetActive(false);
+            LanguageListItemView view = item.AddComponent<LanguageListItemView>();
+            view.ButtonImage = AddChild<Image>(item);
+            view.SelectButton = AddChild<Button>(item);
+            view.LanguageText = AddChild<TextMeshProUGUI>(item);
+            Game.SceneContainer.Inject(view);
+            item.SetActive(true);
+            view.SetProperties("German");
+
+            AlertQuestionPopupProperties question = null;
+            Get<OpenPopupSignal>().Listen(p => question = p.PopupProperties as AlertQuestionPopupProperties);
+            view.SelectButton.onClick.Invoke();
+            question.YesButtonAction();
+            Frames(1);
+            Assert.True(Game.RunUntilLoaded(120f));
+
+            Assert.Equal(2, Game.SceneBuildCount);
+            Assert.Equal("German", PlayerPrefs.GetString("SavedLanguage"));
+            Assert.Equal("German", L10N.CurrentLanguage);
+            Assert.Equal("Ja", L10N.GetTextId("Common_Yes"));
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+
+        /// <summary>
+        /// A new player's lessons run one after another and stop the savers while they run
+        /// (LessonService.StartLesson); the tutorial overlay's button steps them on as here.
+        /// </summary>
+        private static void PlayThroughTheLessons()
+        {
+            LessonService lessonService = Get<LessonService>();
+            for (int i = 0; i < 500 && lessonService.ActiveLesson != null; i++)
+                lessonService.NextLessonStep();
+            Assert.Null(lessonService.ActiveLesson);
+        }
+
+        /// <summary>
+        /// Starts the game on a new device folder (same PlayFab server); with a custom id the
+        /// device's PlayerPrefs hold it, as after a restore.
+        /// </summary>
+        private void NewInstall(string name, string customId)
+        {
+            Environment.SetEnvironmentVariable("BRILETEC_PERSISTENT_DATA_PATH", Path.Combine(Folder, name));
+            if (customId != null)
+                PlayerPrefs.SetString("AuthenticatonCustomId", customId);
+            log.GetStringBuilder().Clear();
+            Boot();
+        }
+
+        private static string SaveFilePath()
+        {
+            return Path.Combine(Application.persistentDataPath, "Briletec_mainstate.sav");
+        }
+
+        private static JObject SaveFile()
+        {
+            return JObject.Parse(File.ReadAllText(SaveFilePath()));
+        }
+
+        private static int SavedSc()
+        {
+            JToken sc = SaveFile().SelectToken("CurrencyServicePO.Currency.100.Amount");
+            return sc == null ? 0 : (int)sc;
+        }
+
+        private JObject ServerAccount()
+        {
+            JObject server = JObject.Parse(File.ReadAllText(Path.Combine(Folder, "server", "server.json")));
+            return (JObject)server["Accounts"].First(a => (string)a["PlayFabId"] == Get<PlayFabService>().PlayFabId);
+        }
+
+        /// <summary>
+        /// What LeaderBoardListWidget does: loads with the local best score and waits for the answer.
+        /// </summary>
+        private static PlayFabLeaderboardVO LoadLeaderboard(LeaderboardId leaderboardId)
+        {
+            PlayFabLeaderboardService service = Get<PlayFabLeaderboardService>();
+            PlayFabLeaderboardVO loaded = null;
+            Action<bool, PlayFabLeaderboardVO> onLoaded = (success, vo) => loaded = vo;
+            service.LeaderbardLoaded += onLoaded;
+            service.LoadLeaderboard(leaderboardId, Get<LeaderboardService>().GetCurrentScoreForLeaderboard(leaderboardId));
+            Frames(4);
+            service.LeaderbardLoaded -= onLoaded;
+            Assert.NotNull(loaded);
+            return loaded;
+        }
+
+        private static T AddChild<T>(GameObject parent) where T : Component
+        {
+            GameObject child = new GameObject(typeof(T).Name);
+            child.transform.SetParent(parent.transform, false);
+            return child.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// The popup as its prefab holds it, opened as PopupLayerController opens it.
+        /// </summary>
+        private static ChangeNamePopupView OpenChangeNamePopup()
+        {
+            GameObject popup = new GameObject("ChangeNamePopup");
+            popup.SetActive(false);
+            ChangeNamePopupView view = popup.AddComponent<ChangeNamePopupView>();
+            view.OkButton = AddChild<Button>(popup);
+            view.PlayerNameInput = AddChild<TMP_InputField>(popup);
+            Game.SceneContainer.Inject(view);
+            view.SetProperties(null);
+            popup.SetActive(true);
+            return view;
+        }
+
+        private static AlertPopupProperties AlertAfterOk(ChangeNamePopupView popup, string name)
+        {
+            AlertPopupProperties alert = null;
+            Get<OpenPopupSignal>().Listen(p => alert = p.PopupProperties as AlertPopupProperties);
+            popup.PlayerNameInput.text = name;
+            popup.OkButton.onClick.Invoke();
+            Assert.False(popup.PlayerNameInput.interactable);
+            Frames(2);
+            Assert.NotNull(alert);
+            return alert;
+        }
+    }
+}
