@@ -33,51 +33,11 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions showOptions)
         {
             var result = IsReady(placementId) ? ShowResult.Finished : ShowResult.Failed;
-            AdsStandInFrame.Later(() =>
+            StandInFrame.Later(() =>
             {
                 if (showOptions != null && showOptions.resultCallback != null)
                     showOptions.resultCallback(result);
             });
-        }
-    }
-
-    /// <summary>
-    /// Hidden object that delivers show results on a later frame. Made on first use, kept across
-    /// scene loads, made anew after an engine reset.
-    /// </summary>
-    internal class AdsStandInFrame : MonoBehaviour
-    {
-        static AdsStandInFrame instance;
-
-        readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
-
-        internal static void Later(Action action)
-        {
-            if (instance == null)
-            {
-                var go = new GameObject("AdsStandIn");
-                DontDestroyOnLoad(go);
-                instance = go.AddComponent<AdsStandInFrame>();
-            }
-            instance.pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
-        }
-
-        void Update()
-        {
-            var due = pending.FindAll(p => p.Key < Time.frameCount);
-            pending.RemoveAll(p => p.Key < Time.frameCount);
-            foreach (var p in due)
-            {
-                // A failing callback is logged, as the engine logs it, and the other answers still run.
-                try
-                {
-                    p.Value();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
     }
 }

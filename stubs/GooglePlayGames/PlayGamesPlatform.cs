@@ -39,7 +39,7 @@ namespace GooglePlayGames
         /// </summary>
         public void Authenticate(Action<bool> callback)
         {
-            PlayGamesStandInFrame.Later(() =>
+            StandInFrame.Later(() =>
             {
                 user.authenticated = false;
                 serverAuthCode = null;
@@ -62,7 +62,7 @@ namespace GooglePlayGames
         /// <summary>The signed-in player's achievements; none without a player.</summary>
         public void LoadAchievements(Action<Achievement[]> callback)
         {
-            PlayGamesStandInFrame.Later(() => callback(new Achievement[0]));
+            StandInFrame.Later(() => callback(new Achievement[0]));
         }
     }
 
@@ -81,46 +81,6 @@ namespace GooglePlayGames
         public string AvatarURL
         {
             get { return string.Empty; }
-        }
-    }
-
-    /// <summary>
-    /// Hidden object that delivers the plugin's answers on a later frame. Made on first use, kept
-    /// across scene loads, made anew after an engine reset.
-    /// </summary>
-    internal class PlayGamesStandInFrame : MonoBehaviour
-    {
-        static PlayGamesStandInFrame instance;
-
-        readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
-
-        internal static void Later(Action action)
-        {
-            if (instance == null)
-            {
-                var go = new GameObject("PlayGamesStandIn");
-                DontDestroyOnLoad(go);
-                instance = go.AddComponent<PlayGamesStandInFrame>();
-            }
-            instance.pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
-        }
-
-        void Update()
-        {
-            var due = pending.FindAll(p => p.Key < Time.frameCount);
-            pending.RemoveAll(p => p.Key < Time.frameCount);
-            foreach (var p in due)
-            {
-                // A failing callback is logged, as the engine logs it, and the other answers still run.
-                try
-                {
-                    p.Value();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
     }
 }

@@ -45,7 +45,7 @@ namespace UnityEngine.Purchasing
         public void InitiatePurchase(string productId)
         {
             var product = products.WithID(productId);
-            PurchasingStandInFrame.Later(() =>
+            StandInFrame.Later(() =>
             {
                 if (product == null)
                 {

@@ -97,7 +97,7 @@ namespace UnityEngine.Purchasing
             foreach (var definition in builder.Products)
                 products.Add(new Product(definition, new ProductMetadata("")));
 
-            PurchasingStandInFrame.Later(() =>
+            StandInFrame.Later(() =>
             {
                 var controller = new StandInStoreController(listener, new ProductCollection(products));
                 listener.OnInitialized(controller, controller);

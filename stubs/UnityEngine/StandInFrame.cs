@@ -1,17 +1,15 @@
-// Stand-in for Unity IAP's hidden callback object (UnityEngine.Purchasing), written for this project's callers.
+// Stub-only helper of the stand-ins (UnityEngine): a hidden object that delivers an outside service's answers (store, ads, Play Games) on a later frame, as their callbacks arrive.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
-namespace UnityEngine.Purchasing
+namespace UnityEngine
 {
     /// <summary>
-    /// Hidden object that delivers the store's answers on a later frame, as the store's callbacks
-    /// arrive. Made on first use, kept across scene loads, made anew after an engine reset.
+    /// Hidden object that delivers answers on a later frame, as a service's callbacks arrive. Made on first use, kept across scene loads, made anew after an engine reset.
     /// </summary>
-    internal class PurchasingStandInFrame : MonoBehaviour
+    internal class StandInFrame : MonoBehaviour
     {
-        static PurchasingStandInFrame instance;
+        static StandInFrame instance;
 
         readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 
@@ -19,9 +17,9 @@ namespace UnityEngine.Purchasing
         {
             if (instance == null)
             {
-                var go = new GameObject("PurchasingStandIn");
+                var go = new GameObject("StandInFrame");
                 DontDestroyOnLoad(go);
-                instance = go.AddComponent<PurchasingStandInFrame>();
+                instance = go.AddComponent<StandInFrame>();
             }
             instance.pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
         }
