@@ -61,6 +61,15 @@ namespace UnityEngine
             Transform p = m_Transform.m_Parent;
             bool now = m_InScene && !m_Dying && m_ActiveSelf && (p == null || p.m_GameObject.m_ActiveInHierarchy);
             if (now == m_ActiveInHierarchy) return;
+            if (now)
+            {
+                // As in the engine, the whole hierarchy is active before the first Awake/OnEnable,
+                // so a component finds its active children in Awake.
+                List<GameObject> activated = new List<GameObject>();
+                MarkActive(activated);
+                foreach (GameObject go in activated) go.SendActivated();
+                return;
+            }
             m_ActiveInHierarchy = now;
             if (m_Components.Count > 1)
             {
@@ -79,6 +88,27 @@ namespace UnityEngine
             {
                 if (m_ActiveInHierarchy != now) return;
                 if (child.m_Parent == m_Transform) child.m_GameObject.UpdateHierarchyActive();
+            }
+        }
+
+        private void MarkActive(List<GameObject> activated)
+        {
+            m_ActiveInHierarchy = true;
+            activated.Add(this);
+            foreach (Transform child in m_Transform.m_Children)
+            {
+                GameObject go = child.m_GameObject;
+                if (!go.m_ActiveInHierarchy && go.m_InScene && !go.m_Dying && go.m_ActiveSelf) go.MarkActive(activated);
+            }
+        }
+
+        private void SendActivated()
+        {
+            if (m_Components.Count < 2) return;
+            foreach (Component c in m_Components.ToArray())
+            {
+                if (!m_ActiveInHierarchy) return;
+                if (!c.m_Destroyed) c.OnGameObjectActivated();
             }
         }
 
