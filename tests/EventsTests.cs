@@ -21,16 +21,6 @@ namespace Briletec.Tests
             Get<PlayerService>().SetXp(Get<PlayerService>().GetPlayerLevelDefinition(level).XpForLevel);
         }
 
-        /// <summary>
-        /// A new player's lessons stop the savers while they run; the tutorial overlay steps them on.
-        /// </summary>
-        private static void PlayThroughTheLessons()
-        {
-            LessonService lessonService = Get<LessonService>();
-            for (int i = 0; i < 500 && lessonService.ActiveLesson != null; i++)
-                lessonService.NextLessonStep();
-        }
-
         private void SaveAndBoot()
         {
             EngineLoop.SendApplicationPause(true);
@@ -143,14 +133,7 @@ namespace Briletec.Tests
         /// </summary>
         private void BootWithSpecialEvents(DateTime primeTimeEnd)
         {
-            string source = Application.streamingAssetsPath;
-            string assets = Path.Combine(Folder, "StreamingAssets");
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(assets, Path.GetRelativePath(source, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            string assets = CopyDataFolder();
 
             const string format = "yyyy-MM-dd HH:mm:ss";
             string start = DateTime.Now.AddHours(-1).ToString(format);
@@ -159,7 +142,7 @@ namespace Briletec.Tests
                 new { Id = 100, Inst = 1, Start = start, End = primeTimeEnd.ToString(format), IsOver = false, EventInfo = "{\"Bonus\":100}" },
                 new { Id = 101, Inst = 1, Start = start, End = DateTime.Now.AddHours(1).ToString(format), IsOver = false, EventInfo = "{\"Pieces\":5}" }
             } };
-            var titleData = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(Path.Combine(source, "PlayFab", "TitleData.json")));
+            var titleData = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(Path.Combine(assets, "PlayFab", "TitleData.json")));
             titleData["SpecialEvents"] = JsonConvert.SerializeObject(specialEvents);
             File.WriteAllText(Path.Combine(assets, "PlayFab", "TitleData.json"), JsonConvert.SerializeObject(titleData));
 

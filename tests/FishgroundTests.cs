@@ -127,9 +127,7 @@ namespace Briletec.Tests
         public void ATripThatEndedWhileTheGameWasClosedIsReadyToCollectAfterTheNextStart()
         {
             // Saving is off while a lesson runs, so the player is past the tutorial here.
-            var lessons = Get<LessonService>();
-            for (int i = 0; i < 200 && lessons.ActiveLesson != null; i++)
-                lessons.NextLessonStep();
+            PlayThroughTheLessons();
             SendShip(1);
             EngineLoop.SendApplicationPause(true);
             Frames(1);

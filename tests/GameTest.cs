@@ -49,6 +49,41 @@ namespace Briletec.Tests
             Game.RunSeconds(seconds);
         }
 
+        /// <summary>
+        /// A new player's lessons run one after another and stop the savers while they run
+        /// (LessonService.StartLesson); the tutorial overlay's button steps them on as here.
+        /// </summary>
+        protected static void PlayThroughTheLessons()
+        {
+            LessonService lessonService = Get<LessonService>();
+            for (int i = 0; i < 500 && lessonService.ActiveLesson != null; i++)
+                lessonService.NextLessonStep();
+            Assert.Null(lessonService.ActiveLesson);
+        }
+
+        protected static T AddChild<T>(GameObject parent) where T : Component
+        {
+            GameObject child = new GameObject(typeof(T).Name);
+            child.transform.SetParent(parent.transform, false);
+            return child.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// Copies the data folder into the test folder, for a test that changes its data.
+        /// </summary>
+        protected string CopyDataFolder()
+        {
+            string source = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+            string data = Path.Combine(Folder, "StreamingAssets");
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(data, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            return data;
+        }
+
         public void Dispose()
         {
             EngineLoop.Reset();

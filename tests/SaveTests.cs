@@ -198,18 +198,6 @@ namespace Briletec.Tests
         }
 
         /// <summary>
-        /// A new player's lessons run one after another and stop the savers while they run
-        /// (LessonService.StartLesson); the tutorial overlay's button steps them on as here.
-        /// </summary>
-        private static void PlayThroughTheLessons()
-        {
-            LessonService lessonService = Get<LessonService>();
-            for (int i = 0; i < 500 && lessonService.ActiveLesson != null; i++)
-                lessonService.NextLessonStep();
-            Assert.Null(lessonService.ActiveLesson);
-        }
-
-        /// <summary>
         /// Starts the game on a new device folder (same PlayFab server); with a custom id the
         /// device's PlayerPrefs hold it, as after a restore.
         /// </summary>
@@ -258,13 +246,6 @@ namespace Briletec.Tests
             service.LeaderbardLoaded -= onLoaded;
             Assert.NotNull(loaded);
             return loaded;
-        }
-
-        private static T AddChild<T>(GameObject parent) where T : Component
-        {
-            GameObject child = new GameObject(typeof(T).Name);
-            child.transform.SetParent(parent.transform, false);
-            return child.AddComponent<T>();
         }
 
         /// <summary>

@@ -39,14 +39,7 @@ namespace Briletec.Tests
         [Fact]
         public void AMalformedBalancingFileStopsTheLoading()
         {
-            string source = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-            string data = Path.Combine(Folder, "StreamingAssets");
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(data, Path.GetRelativePath(source, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string data = CopyDataFolder();
             File.WriteAllText(Path.Combine(data, "AssetBundles", "Android", "balancingdefinitions", "FishDefinition.xml"), "<FishDefinitionList><Fish");
             Environment.SetEnvironmentVariable("BRILETEC_STREAMING_ASSETS_PATH", data);
             try

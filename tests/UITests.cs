@@ -8,13 +8,6 @@ namespace Briletec.Tests
 {
     public class UITests : GameTest
     {
-        private static T AddChild<T>(GameObject parent) where T : Component
-        {
-            GameObject child = new GameObject(typeof(T).Name);
-            child.transform.SetParent(parent.transform, false);
-            return child.AddComponent<T>();
-        }
-
         [Fact]
         public void PopupControllerOpensAHeldPopupWithItsPropertiesAndCountsIt()
         {
