@@ -82,11 +82,11 @@ namespace Briletec
         /// <summary>
         /// The definitions must be sorted by ascending XpForLevel. The level is the index before
         /// the first threshold above the value. With thresholds 0, 100 and 250, XP 120 gives level
-        /// 1. XP at or past the last threshold gives 0, because the loop never breaks.
+        /// 1. XP at or past the last threshold gives the last level, as the loop never breaks.
         /// </summary>
         public int GetLevelForXp(int value)
         {
-            var lvl = 0;
+            var lvl = maxLevel;
             for (var i = 0; i < playerLevelDefinitions.Count; i++)
             {
                 var playerLvl = playerLevelDefinitions[i];

@@ -423,5 +423,15 @@ namespace Briletec.Tests
             Assert.Equal(1, bait.Amount);
             Assert.Equal(1, spot.PlayCounter);
         }
+
+        [Fact]
+        public void XpAtTheLastLevelsThresholdIsTheTopLevel()
+        {
+            PlayerService player = Get<PlayerService>();
+            int top = Get<BalancingDefinitions>().PlayerLevelDefinitionList.PlayerLevelDefinition.Count - 1;
+            player.SetXp(player.GetPlayerLevelDefinition(top).XpForLevel);
+            Assert.Equal(top, player.PlayerLevel);
+            Assert.Equal(0, player.XpForNextLevel);
+        }
     }
 }
