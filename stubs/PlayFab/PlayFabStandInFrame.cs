@@ -1,14 +1,14 @@
 // Stand-in for the PlayFab SDK's hidden request-pump object (PlayFab), written for this project's callers.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace PlayFab
 {
     /// <summary>
-    /// Hidden object that carries the client's session and answers each request on a later frame,
-    /// as the SDK's web requests do. It is made on first use and kept across scene loads; an
-    /// engine reset destroys it, which ends the session like an app restart.
+    /// Hidden object that carries the client's session; each request is answered on a later
+    /// frame (StandInFrame), as the SDK's web requests are. It is made on first use and kept
+    /// across scene loads; an engine reset destroys it, which ends the session like an app
+    /// restart.
     /// </summary>
     internal class PlayFabStandInFrame : MonoBehaviour
     {
@@ -16,8 +16,6 @@ namespace PlayFab
 
         /// <summary>The logged-in player, null before a login has been answered.</summary>
         internal string SessionPlayFabId;
-
-        readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 
         internal static bool HasSession()
         {
@@ -46,7 +44,7 @@ namespace PlayFab
         /// </summary>
         internal static void Send<T>(Func<T> serverCall, Action<T> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Get().pending.Add(new KeyValuePair<int, Action>(Time.frameCount, () =>
+            StandInFrame.Later(() =>
             {
                 T result;
                 try
@@ -63,27 +61,7 @@ namespace PlayFab
                 }
                 if (resultCallback != null)
                     resultCallback(result);
-            }));
-        }
-
-        void Update()
-        {
-            var due = pending.FindAll(p => p.Key < Time.frameCount);
-            if (due.Count == 0)
-                return;
-            pending.RemoveAll(p => p.Key < Time.frameCount);
-            foreach (var p in due)
-            {
-                // Like the SDK, a failing callback is logged and does not stop the other answers.
-                try
-                {
-                    p.Value();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
+            });
         }
     }
 }
