@@ -19,6 +19,9 @@ namespace Briletec
         [Inject]
         private LeaderboardService leaderboardService;
 
+        [Inject]
+        private PlayFabService playFabService;
+
         private LeaderboardId leaderboardId;
         private string rowPrefabName;
         private string rowPointsPrefabName;
@@ -33,6 +36,13 @@ namespace Briletec
             this.leaderboardId = leaderboardId;
             this.rowPrefabName = rowPrefabName;
             this.rowPointsPrefabName = rowPointsPrefabName;
+
+            // A player still under the guest name is asked once a session for a name of their own.
+            if (!playFabLeaderboardService.AskedForNameChangeThisSession && playFabService.IsLoggedIn && string.IsNullOrEmpty(playFabService.AccountInfo.TitleInfo.DisplayName))
+            {
+                playFabLeaderboardService.AskedForNameChangeThisSession = true;
+                openPopupSignal.Fire(new OpenPopupSignal.Parameter(PopupNameEnum.ChangeNameAskPopup, new ChangeNameAskPopupProperties(null, null)));
+            }
 
             LoadLeaderboard();
         }

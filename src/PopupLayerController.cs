@@ -68,10 +68,12 @@ namespace Briletec
                 popupWasClosedSignal.Fire(new PopupWasClosedSignal.Parameter(popupView.ViewName, popupView.IsFullscreenPopup));
             }
 
+            // Switched on before SetProperties: a closed popup is inactive, and the views find
+            // their children through GetComponentInChildren, which sees active objects only.
+            popupView.gameObject.SetActive(true);
             popupView.SetProperties(parameter.PopupProperties);
             // The last sibling is drawn on top, so a popup opened over another is seen.
             popupView.transform.SetAsLastSibling();
-            popupView.gameObject.SetActive(true);
             EnableUiView(popupView);
 
             openPopups.Add(popupView);

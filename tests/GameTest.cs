@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Briletec.Start;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -66,6 +69,41 @@ namespace Briletec.Tests
             GameObject child = new GameObject(typeof(T).Name);
             child.transform.SetParent(parent.transform, false);
             return child.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// A view as its prefab holds it, under parent: each public GameObject or component field
+        /// gets a child of its own (a button with its label), a view field a view built the same
+        /// way. Injected and switched on, so Awake finds its fields.
+        /// </summary>
+        protected static T Prefab<T>(GameObject parent) where T : MonoBehaviour
+        {
+            GameObject root = new GameObject(typeof(T).Name);
+            root.SetActive(false);
+            if (parent != null)
+                root.transform.SetParent(parent.transform, false);
+            T view = (T)Build(root, typeof(T));
+            root.SetActive(true);
+            return view;
+        }
+
+        private static Component Build(GameObject gameObject, Type type)
+        {
+            Component component = gameObject.AddComponent(type);
+            if (type.Namespace != "Briletec")
+                return component;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType))
+                    continue;
+                GameObject child = new GameObject(field.Name);
+                child.transform.SetParent(gameObject.transform, false);
+                field.SetValue(component, field.FieldType == typeof(GameObject) ? child : (object)Build(child, field.FieldType));
+                if (field.FieldType == typeof(Button))
+                    AddChild<TextMeshProUGUI>(child);
+            }
+            Game.SceneContainer.Inject(component);
+            return component;
         }
 
         /// <summary>

@@ -128,6 +128,49 @@ namespace Briletec.Tests
         }
 
         [Fact]
+        public void ALeaderboardShownToAGuestAsksForANameOnceASession()
+        {
+            ChangeNameAskPopupView ask = null;
+            ChangeNamePopupView name = null;
+            RankingLayerView ranking = null;
+            Action scene = () =>
+            {
+                GameObject layer = new GameObject("PopupLayer");
+                ask = Prefab<ChangeNameAskPopupView>(layer);
+                name = Prefab<ChangeNamePopupView>(layer);
+                Game.SceneContainer.Inject(layer.AddComponent<PopupLayerController>());
+                ranking = Prefab<RankingLayerView>(null);
+            };
+
+            scene();
+            ranking.SetProperties();
+            Assert.True(ask.gameObject.activeSelf);
+            ask.NoButton.onClick.Invoke();
+            ranking.SetProperties();
+            Assert.False(ask.gameObject.activeSelf);
+
+            // A new start asks again; Yes leads to the name popup.
+            Boot();
+            scene();
+            ranking.SetProperties();
+            ask.YesButton.onClick.Invoke();
+            Assert.False(ask.gameObject.activeSelf);
+            Assert.True(name.gameObject.activeSelf);
+            name.PlayerNameInput.text = "Angler";
+            name.OkButton.onClick.Invoke();
+            Frames(2);
+            Assert.False(name.gameObject.activeSelf);
+
+            // A player with a name of their own is not asked.
+            Boot();
+            scene();
+            ranking.SetProperties();
+            Assert.False(ask.gameObject.activeSelf);
+            Frames(4);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+
+        [Fact]
         public void ChangeNamePopupSavesTheName()
         {
             ChangeNamePopupView popup = OpenChangeNamePopup();
@@ -194,6 +237,8 @@ namespace Briletec.Tests
             Assert.Equal("German", PlayerPrefs.GetString("SavedLanguage"));
             Assert.Equal("German", L10N.CurrentLanguage);
             Assert.Equal("Ja", L10N.GetTextId("Common_Yes"));
+            Assert.Equal("Zackenbarsch", Get<StringFactory>().GetFishName(1001, false));
+            Assert.Equal("Nicht genug Münzen", L10N.GetTextId("OutOfCurrencyPopup_Title_SC"));
             Assert.Empty(EngineLoop.Exceptions);
         }
 

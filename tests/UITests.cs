@@ -40,5 +40,25 @@ namespace Briletec.Tests
             Assert.False(popup.activeSelf);
             Assert.Equal(0, Get<UIModel>().ActivePopups);
         }
+
+        [Fact]
+        public void APopupOpenedAgainAfterClosingRefreshesItsProperties()
+        {
+            GameObject layer = new GameObject("PopupLayer");
+            SettingsPopupView settings = Prefab<SettingsPopupView>(layer);
+            Game.SceneContainer.Inject(layer.AddComponent<PopupLayerController>());
+            OpenPopupSignal.Parameter open = new OpenPopupSignal.Parameter(PopupNameEnum.SettingsPopup);
+
+            Get<OpenPopupSignal>().Fire(open);
+            Assert.Equal(L10N.GetTextId("SettingsPopup_Music_On"), settings.MusicButton.GetComponentInChildren<TextMeshProUGUI>().text);
+            settings.CloseButton.onClick.Invoke();
+            Get<SoundService>().ToggleMuteMusic();
+            Get<OpenPopupSignal>().Fire(open);
+
+            Assert.True(settings.gameObject.activeSelf);
+            Assert.Equal(L10N.GetTextId("SettingsPopup_Music_Off"), settings.MusicButton.GetComponentInChildren<TextMeshProUGUI>().text);
+            Assert.Equal(1, Get<UIModel>().ActivePopups);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
     }
 }
