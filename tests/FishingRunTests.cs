@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
-using Zenject;
 using Object = UnityEngine.Object;
 
 namespace Briletec.Tests
@@ -44,35 +42,6 @@ namespace Briletec.Tests
             GameObject prefab = Get<AssetBundleService>().LoadAsset<GameObject>("ui", name);
             foreach (Type type in components) Wire(prefab.AddComponent(type), 0);
             return prefab;
-        }
-
-        private static Component Child(GameObject parent, string name, Type type)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return type == typeof(Transform) ? child.transform : child.AddComponent(type);
-        }
-
-        private static void Wire(Component component, int depth)
-        {
-            for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(InjectAttribute)) || f.GetValue(component) != null) continue;
-                    if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform))
-                    {
-                        Component child = Child(component.gameObject, f.Name, typeof(Transform));
-                        f.SetValue(component, f.FieldType == typeof(Transform) ? (object)child : child.gameObject);
-                    }
-                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
-                    {
-                        Component child = Child(component.gameObject, f.Name, f.FieldType);
-                        f.SetValue(component, child);
-                        if (depth < 3 && f.FieldType.Namespace != null && f.FieldType.Namespace.StartsWith("Briletec")) Wire(child, depth + 1);
-                    }
-                }
-            }
         }
 
         private static void FillPrefabs()

@@ -6,6 +6,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Zenject;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -72,9 +73,8 @@ namespace Briletec.Tests
         }
 
         /// <summary>
-        /// A view as its prefab holds it, under parent: each public GameObject or component field
-        /// gets a child of its own (a button with its label), a view field a view built the same
-        /// way. Injected and switched on, so Awake finds its fields.
+        /// A view as its prefab holds it, under parent: wired as Wire wires it, each button with
+        /// its label, injected and switched on, so Awake finds its fields.
         /// </summary>
         protected static T Prefab<T>(GameObject parent) where T : MonoBehaviour
         {
@@ -82,28 +82,47 @@ namespace Briletec.Tests
             root.SetActive(false);
             if (parent != null)
                 root.transform.SetParent(parent.transform, false);
-            T view = (T)Build(root, typeof(T));
+            T view = root.AddComponent<T>();
+            Wire(view, 0);
+            foreach (Button button in root.GetComponentsInChildren<Button>(true))
+                AddChild<TextMeshProUGUI>(button.gameObject);
+            foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+                Game.SceneContainer.Inject(behaviour);
             root.SetActive(true);
             return view;
         }
 
-        private static Component Build(GameObject gameObject, Type type)
+        protected static Component Child(GameObject parent, string name, Type type)
         {
-            Component component = gameObject.AddComponent(type);
-            if (type.Namespace != "Briletec")
-                return component;
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return type == typeof(Transform) ? child.transform : child.AddComponent(type);
+        }
+
+        /// <summary>
+        /// Every game object or component that a component's fields point at becomes a child
+        /// carrying it, as a prefab holds it; the game's own components are wired the same way.
+        /// </summary>
+        protected static void Wire(Component component, int depth)
+        {
+            for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                if (field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType))
-                    continue;
-                GameObject child = new GameObject(field.Name);
-                child.transform.SetParent(gameObject.transform, false);
-                field.SetValue(component, field.FieldType == typeof(GameObject) ? child : (object)Build(child, field.FieldType));
-                if (field.FieldType == typeof(Button))
-                    AddChild<TextMeshProUGUI>(child);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(InjectAttribute)) || f.GetValue(component) != null) continue;
+                    if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform))
+                    {
+                        Component child = Child(component.gameObject, f.Name, typeof(Transform));
+                        f.SetValue(component, f.FieldType == typeof(Transform) ? (object)child : child.gameObject);
+                    }
+                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                    {
+                        Component child = Child(component.gameObject, f.Name, f.FieldType);
+                        f.SetValue(component, child);
+                        if (depth < 3 && f.FieldType.Namespace != null && f.FieldType.Namespace.StartsWith("Briletec")) Wire(child, depth + 1);
+                    }
+                }
             }
-            Game.SceneContainer.Inject(component);
-            return component;
         }
 
         /// <summary>

@@ -4,9 +4,7 @@ using System.Linq;
 using Briletec.Start;
 using Newtonsoft.Json.Linq;
 using PlayFab.ClientModels;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Briletec.Tests
@@ -216,14 +214,7 @@ namespace Briletec.Tests
         [Fact]
         public void ChoosingALanguageSavesItAndRebuildsTheSceneInIt()
         {
-            GameObject item = new GameObject("LanguageListItem");
-            item.SetActive(false);
-            LanguageListItemView view = item.AddComponent<LanguageListItemView>();
-            view.ButtonImage = AddChild<Image>(item);
-            view.SelectButton = AddChild<Button>(item);
-            view.LanguageText = AddChild<TextMeshProUGUI>(item);
-            Game.SceneContainer.Inject(view);
-            item.SetActive(true);
+            LanguageListItemView view = Prefab<LanguageListItemView>(null);
             view.SetProperties("German");
 
             AlertQuestionPopupProperties question = null;
@@ -298,14 +289,8 @@ namespace Briletec.Tests
         /// </summary>
         private static ChangeNamePopupView OpenChangeNamePopup()
         {
-            GameObject popup = new GameObject("ChangeNamePopup");
-            popup.SetActive(false);
-            ChangeNamePopupView view = popup.AddComponent<ChangeNamePopupView>();
-            view.OkButton = AddChild<Button>(popup);
-            view.PlayerNameInput = AddChild<TMP_InputField>(popup);
-            Game.SceneContainer.Inject(view);
+            ChangeNamePopupView view = Prefab<ChangeNamePopupView>(null);
             view.SetProperties(null);
-            popup.SetActive(true);
             return view;
         }
 

@@ -28,27 +28,6 @@ namespace Briletec.Tests
             return opened;
         }
 
-        /// <summary>
-        /// A popup of the scene's popup layer with its two answer buttons, as the ui bundle holds
-        /// it; the layer's controller opens it on OpenPopupSignal.
-        /// </summary>
-        private static T AnswerPopup<T>(GameObject layer) where T : PopupView
-        {
-            GameObject popup = new GameObject(typeof(T).Name);
-            popup.SetActive(false);
-            popup.transform.SetParent(layer.transform, false);
-            T view = popup.AddComponent<T>();
-            foreach (string button in new[] { "YesButton", "NoButton" })
-            {
-                GameObject child = new GameObject(button);
-                child.transform.SetParent(popup.transform, false);
-                typeof(T).GetField(button).SetValue(view, child.AddComponent<Button>());
-            }
-            Game.SceneContainer.Inject(view);
-            popup.SetActive(true);
-            return view;
-        }
-
         private static Button Answer(PopupView view, string button)
         {
             Assert.True(view.gameObject.activeSelf, view.name + " is not shown");
@@ -131,9 +110,9 @@ namespace Briletec.Tests
         public void TheRatingPopupLeadsToTheStoreOnYesAndToTheSurveyOnNoAndSharingGoesOut()
         {
             GameObject layer = new GameObject("PopupLayer");
-            RatingPopupView rating = AnswerPopup<RatingPopupView>(layer);
-            GoToStorePopupView store = AnswerPopup<GoToStorePopupView>(layer);
-            FeedbackPopupView feedback = AnswerPopup<FeedbackPopupView>(layer);
+            RatingPopupView rating = Prefab<RatingPopupView>(layer);
+            GoToStorePopupView store = Prefab<GoToStorePopupView>(layer);
+            FeedbackPopupView feedback = Prefab<FeedbackPopupView>(layer);
             Game.SceneContainer.Inject(layer.AddComponent<PopupLayerController>());
 
             LoadPlayer(2);
@@ -145,8 +124,8 @@ namespace Briletec.Tests
 
             Boot();
             layer = new GameObject("PopupLayer");
-            rating = AnswerPopup<RatingPopupView>(layer);
-            store = AnswerPopup<GoToStorePopupView>(layer);
+            rating = Prefab<RatingPopupView>(layer);
+            store = Prefab<GoToStorePopupView>(layer);
             Game.SceneContainer.Inject(layer.AddComponent<PopupLayerController>());
             LoadPlayer(9, 1);
             Get<CheckRatetingPopupDisplaySignal>().Fire();

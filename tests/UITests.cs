@@ -1,7 +1,6 @@
 using Briletec.Start;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Briletec.Tests
@@ -13,17 +12,8 @@ namespace Briletec.Tests
         {
             // The popup layer as the scene holds it: an alert popup with its buttons and texts.
             GameObject layer = new GameObject("PopupLayer");
-            GameObject popup = new GameObject("AlertPopup");
-            popup.SetActive(false);
-            popup.transform.SetParent(layer.transform, false);
-            AlertPopupView view = popup.AddComponent<AlertPopupView>();
-            view.CloseButton = AddChild<Button>(popup);
-            view.OkButton = AddChild<Button>(popup);
-            view.TitleText = AddChild<TextMeshProUGUI>(popup);
-            view.CopyText = AddChild<TextMeshProUGUI>(popup);
-            view.OkButtonText = AddChild<TextMeshProUGUI>(popup);
-            Game.SceneContainer.Inject(view);
-            popup.SetActive(true);
+            AlertPopupView view = Prefab<AlertPopupView>(layer);
+            GameObject popup = view.gameObject;
             Game.SceneContainer.Inject(layer.AddComponent<PopupLayerController>());
             Assert.False(popup.activeSelf);
 
