@@ -39,6 +39,7 @@ namespace Briletec
         public TextMeshProUGUI NoButtonText;
 
         AlertQuestionPopupProperties popupProperties;
+        bool yesChosen;
 
 	    public AlertQuestionPopupView()
 		{
@@ -57,6 +58,7 @@ namespace Briletec
 
         private void OnYesButton()
         {
+            yesChosen = true;
             popupProperties.YesButtonAction.NullSafeInvoke();
         }
 
@@ -68,6 +70,7 @@ namespace Briletec
         public override void SetProperties(IPopupProperties properties)
         {
             popupProperties = (AlertQuestionPopupProperties)properties;
+            yesChosen = false;
 
 			TitleText.text = popupProperties.Title;
 			CopyText.text = popupProperties.Copy;
@@ -79,9 +82,9 @@ namespace Briletec
 	    {
 		    base.Close();
 
-            // NoButtonAction runs on every Close, so closing after Yes by any route also fires the
-            // No action.
-            popupProperties.NoButtonAction.NullSafeInvoke();
+            // NoButtonAction runs on Close unless Yes was chosen for these properties.
+            if (!yesChosen)
+                popupProperties.NoButtonAction.NullSafeInvoke();
 	    }
 	}
 }
