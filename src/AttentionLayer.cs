@@ -144,6 +144,7 @@ namespace Briletec
 
         private void FadeInSprite()
         {
+            sprite.material.DOKill();
             sprite.enabled = true;
             // The alpha is reset to 0 first so the fade always starts from fully transparent.
             var mat = sprite.material.color;
