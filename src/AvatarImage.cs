@@ -74,7 +74,10 @@ namespace Briletec
 
             // The indexer overwrites any existing entry for the URL.
             assetCache.AvatarCache[url] = spr;
-            sprite = spr;
+            if (url == avatarUrl)
+            {
+                sprite = spr;
+            }
         }
     }
 }
