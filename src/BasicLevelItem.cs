@@ -105,9 +105,9 @@ namespace Briletec
             {
                 for (int x = 0; x < shape.GetLength(1); x++)
                 {
-                    // Indexing is [x, y] while the loop bounds use dimension 0 for y and 1 for x,
-                    // which only agree for square shapes.
-                    if (shape[x, y] == 1)
+                    // Indexing is [y, x], matching the loop bounds that use dimension 0 for y and 1 for x,
+                    // so rectangular shapes are read row by row.
+                    if (shape[y, x] == 1)
                     {
                         blockedPositions.Add(new Vector2(this.Pos.x + x, this.Pos.y + y));
                     }
