@@ -37,9 +37,14 @@ namespace Briletec
 
         public void Awake()
         {
-            // Listened in Awake and never unlistened, so updates keep arriving while the view is
-            // disabled.
+            // Listened in Awake and unlistened only in OnDestroy, so updates keep arriving while the
+            // view is disabled.
             boosterUpdatedSignal.Listen(OnBoosterUpdated);
+        }
+
+        public void OnDestroy()
+        {
+            boosterUpdatedSignal.Unlisten(OnBoosterUpdated);
         }
 
         public void SetProperties(BoosterVO boosterVO)
