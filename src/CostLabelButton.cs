@@ -51,7 +51,10 @@ namespace Briletec
             if (currencyUpdatedSignal != null)
             {
                 currencyUpdatedSignal.Unlisten(OnCurrencyUpdated);
-                currencyUpdatedSignal.Listen(OnCurrencyUpdated);
+                if (isActiveAndEnabled)
+                {
+                    currencyUpdatedSignal.Listen(OnCurrencyUpdated);
+                }
             }
         }
 
@@ -84,7 +87,7 @@ namespace Briletec
             interactable = isInteractable;
             // Parts are swapped for the disabled text only when a disabled string was given;
             // without one, only colours change.
-            if(!string.IsNullOrEmpty(disabledString))
+            if(!string.IsNullOrEmpty(disabledString) || (isInteractable && !costText.gameObject.activeSelf))
             {
                 iconImage.gameObject.SetActive(isInteractable);
                 labelText.gameObject.SetActive(isInteractable);
