@@ -228,7 +228,13 @@ namespace Briletec
 
         private void InternalSetCurrency(CurrencyType currencyType, int amount)
         {
-            currencyDict[currencyType].Amount = amount;
+            var currency = currencyDict[currencyType];
+            if (currency.IsRegeneratingCurrency() && currency.IsFull() && amount < currency.MaxAmount)
+            {
+                currency.TimeStampWhenEnergyIsFull = DateTime.Now.AddSeconds(currency.RefillRateInSeconds * (currency.MaxAmount - amount)).ToBinary();
+                currency.TimestampLastRefill = DateTime.Now.ToBinary();
+            }
+            currency.Amount = amount;
         }
 
         private void InternalRemoveCurrency(CurrencyType currencyType, int amount)
