@@ -70,8 +70,9 @@ namespace Briletec
             ReelButton.Icon = iconFactory.CreateEnvironmentEquipmentIcon(equipmentSetVO.EnvironmentCategory, EquipmentTypeEnum.REEL);
             LineButton.Icon = iconFactory.CreateEnvironmentEquipmentIcon(equipmentSetVO.EnvironmentCategory, EquipmentTypeEnum.LINE);
 			
-            // Called again on every SetProperties; only DisableView unlistens, so switching tabs
-            // while enabled registers the handler once per call.
+            // Called again on every SetProperties; the previous registration is removed first,
+            // so the handler stays registered once.
+            equipmentUpdatedSignal.Unlisten(OnEquipmentUpdated);
             equipmentUpdatedSignal.Listen(OnEquipmentUpdated);
 			RefreshView();
         }
