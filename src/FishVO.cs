@@ -134,13 +134,13 @@ namespace Briletec
         #endregion
 
         /// <summary>
-        /// Weights are percentages. The distribution is read at the current level, while the values
-        /// use the given level, so the two can differ.
+        /// Weights are percentages. The distribution and the values are both read at the given
+        /// level.
         /// </summary>
         public float GetAvarageForDistribution(int level, Func<FishSizeCategoryEnum, int, int> valueFunction)
         {
             float avarage = 0f;
-            FishSizeDistribution fishSizeDistribution = GetFishUpgradeDefinition().FishSizeDistribution;
+            FishSizeDistribution fishSizeDistribution = GetFishUpgradeDefinition(level).FishSizeDistribution;
 
             for (int i = 0; i < fishSizeDistribution.IdList.Count; i++)
             {
