@@ -7,7 +7,8 @@ using Zenject;
 namespace Briletec {
     /// <summary>
     /// Loads sprites from asset bundles by naming rule. Every path goes through CreateSprite, so a
-    /// missing asset gives "icon_unknown" from the "ui" bundle instead of null.
+    /// missing asset gives "icon_unknown" from the "ui" bundle instead of null, unless that sprite
+    /// is missing as well.
     /// </summary>
     public class IconFactory {
         [Inject] private AssetBundleService assetBundleService;
@@ -40,7 +41,7 @@ namespace Briletec {
             }
 
             // `??` checks for a true null reference, not Unity's destroyed-object check.
-            return result ?? CreateUnknownSprite();
+            return result ?? (assetBundleName == "ui" && spriteName == "icon_unknown" ? null : CreateUnknownSprite());
         }
 
         public Sprite CreateItemIcon(IItem item) {
