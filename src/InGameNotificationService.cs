@@ -81,9 +81,11 @@ namespace Briletec {
 			spotQuestUpdatedSignal.Unlisten(OnSpotQuestUpdated);
 			timedQuestListUpdatedSignal.Unlisten(OnTimedQuestListUpdated);
 			timedQuestItemUpdatedSignal.Unlisten(OnTimedQuestItemUpdated);
-			// Player, achievement and timed shop listeners are registered in Start but not removed
-			// here, so those handlers can still run after Stop.
+			// Player, achievement and timed shop listeners registered in Start are removed here too.
 			timedQuestServiceUpdatedSignal.Unlisten(OnTimedQuestServiceUpdated);
+			playerUpdatedSignal.Unlisten(OnPlayerUpdated);
+			achievementUpdatedSignal.Unlisten(OnAchievementUpdated);
+			timedShopOffersUpdatedSignal.Unlisten(OnTimedShopOffersUpdated);
 		}
 
 		public void PauseNotification(InGameNotificationType inGameNotificationType) {
