@@ -160,11 +160,14 @@ namespace Briletec
             {
                 List<int> dailyCatchFishIds = this.timedQuestService.GetDailyChallangeFishIds();
                 List<FishVO> todCatchList = fishList.FindAll(f => dailyCatchFishIds.Contains(f.Definition.Id));
-                // Throws if none of this spot's fish are in the daily list.
-                FishVO todFish = todCatchList[rand.Next(todCatchList.Count)];
+                // Skipped if none of this spot's fish are in the daily list.
+                if (todCatchList.Count > 0)
+                {
+                    FishVO todFish = todCatchList[rand.Next(todCatchList.Count)];
 
-                desiredFishAmount = Mathf.Max(0, desiredFishAmount - 1);
-                fishLevelItems.Add(this.CreateFishLevelItem(rand, todFish, equipmentSetStatsVO, bonusFactor, spotDefinition.Id));
+                    desiredFishAmount = Mathf.Max(0, desiredFishAmount - 1);
+                    fishLevelItems.Add(this.CreateFishLevelItem(rand, todFish, equipmentSetStatsVO, bonusFactor, spotDefinition.Id));
+                }
             }
 
             // Rarity Guaranty
