@@ -43,7 +43,12 @@ namespace Briletec
 					{
 						// Each user-data key is looked up as a public field name of
 						// BriletecSaveGame, and that field's type drives deserialization.
-						Type type = remoteSave.GetType().GetField(customDataName).FieldType;
+						System.Reflection.FieldInfo field = remoteSave.GetType().GetField(customDataName);
+						if (field == null)
+						{
+							continue;
+						}
+						Type type = field.FieldType;
 						PersistentObject deserializedProperty = null;
 						try
 						{
