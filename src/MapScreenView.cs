@@ -54,8 +54,8 @@ namespace Briletec
 
         void OnPhoneBackButtonPressed()
         {
-            // Shows the quit question only when uiModel.ArePopupsOpen() returns true.
-            if (uiModel.ArePopupsOpen())
+            // Shows the quit question only when uiModel.ArePopupsOpen() returns false.
+            if (!uiModel.ArePopupsOpen())
             {
                 openPopupSignal.Fire(new OpenPopupSignal.Parameter(PopupNameEnum.AlertQuestionPopup, new AlertQuestionPopupProperties(L10N.GetTextId("Common_Attention"), L10N.GetTextId("QuitApplocationPopup_Copy"), OnSelectQuit)));
             }
