@@ -129,6 +129,9 @@ namespace Briletec
 			servicePo.SurplusMarketItems.ForEach(m => { marketOfferVo.SurplusMarketItems.Add(new MarketItemVO().FillFromPO(m)); });
 
 			activeMarketOffer = marketOfferVo;
+
+			activeMarketOffer.CatchOftheDayMarketItems.ForEach(m => { m.ValuesUpdated += OnMarketItemUpdated; });
+			activeMarketOffer.SurplusMarketItems.ForEach(m => { m.ValuesUpdated += OnMarketItemUpdated; });
 		}
 
 		public override Persistence.MarketServicePO GetPO()
