@@ -51,6 +51,7 @@ namespace Briletec
         private int currentCard;
         
         private const float callDelay = 0.5f;
+        private Tween widgetCall;
 
         /// <summary>
         /// Scene is built once per popup instance and kept hidden until a box is shown.
@@ -99,6 +100,8 @@ namespace Briletec
         /// </summary>
         private void RefreshValues()
         {
+            widgetCall?.Kill();
+            widgetCall = null;
             RarityText.gameObject.SetActive(false);
             CounterWithIconWidget.gameObject.SetActive(false);
             CollectionCardProgressWidget.gameObject.SetActive(false);
@@ -159,7 +162,7 @@ namespace Briletec
         /// </summary>
         private void SetCollectionCardProgress(ICollectionCardVO collectionCardVO, int additionalAmount)
         {
-            DOVirtual.DelayedCall(callDelay, () =>
+            widgetCall = DOVirtual.DelayedCall(callDelay, () =>
             {
                 CollectionCardProgressWidget.gameObject.SetActive(true);
                 CollectionCardProgressWidget.SetProperties(collectionCardVO, additionalAmount);
@@ -168,7 +171,7 @@ namespace Briletec
 
         private void SetCounter(Sprite icon, int baseAmount, int additionalAmount)
         {
-            DOVirtual.DelayedCall(callDelay, () =>
+            widgetCall = DOVirtual.DelayedCall(callDelay, () =>
             {
                 CounterWithIconWidget.gameObject.SetActive(true);
                 CounterWithIconWidget.SetProperties(icon, baseAmount, additionalAmount);
