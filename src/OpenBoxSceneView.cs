@@ -32,6 +32,21 @@ namespace Briletec
 
             Camera.targetTexture = RenderTexture;
         }
+
+        private void OnDestroy()
+        {
+            if (Camera != null && Camera.targetTexture == RenderTexture)
+            {
+                Camera.targetTexture = null;
+            }
+
+            if (RenderTexture != null)
+            {
+                RenderTexture.Release();
+                Destroy(RenderTexture);
+                RenderTexture = null;
+            }
+        }
         
         /// <summary>
         /// Start colour is forced to a single colour so every particle takes the rarity tint.

@@ -171,6 +171,9 @@ namespace UnityEngine
         public bool autoGenerateMips { get; set; } = true;
 
         public bool useMipMap { get; set; }
+
+        /// <summary>No GPU memory is held here, so there is nothing to free.</summary>
+        public void Release() { }
     }
 
     public sealed class Sprite : Object
