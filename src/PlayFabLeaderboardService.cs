@@ -147,7 +147,10 @@ namespace Briletec
 				MaxResultsCount = 3,
 				ProfileConstraints = profileConstraints
 			};
-			PlayFabClientAPI.GetLeaderboard(request, OnGetLeaderboardSuccess, OnGetLeaderboardError);
+			var target = leaderboardToLoad;
+			PlayFabClientAPI.GetLeaderboard(request,
+				r => { if (target == leaderboardToLoad) OnGetLeaderboardSuccess(r); },
+				e => { if (target == leaderboardToLoad) OnGetLeaderboardError(e); });
 		}
 
 		private void OnGetLeaderboardSuccess(GetLeaderboardResult leaderboardResult)
@@ -177,7 +180,10 @@ namespace Briletec
 				MaxResultsCount = 20,
 				ProfileConstraints = profileConstraints
 			};
-			PlayFabClientAPI.GetLeaderboardAroundPlayer(request, OnGetLeaderboardAroundPlayerSuccess, OnGetLeaderboardAroundPlayerError);
+			var target = leaderboardToLoad;
+			PlayFabClientAPI.GetLeaderboardAroundPlayer(request,
+				r => { if (target == leaderboardToLoad) OnGetLeaderboardAroundPlayerSuccess(r); },
+				e => { if (target == leaderboardToLoad) OnGetLeaderboardAroundPlayerError(e); });
 		}
 
 		private void OnGetLeaderboardAroundPlayerSuccess(GetLeaderboardAroundPlayerResult leaderboardResult)
@@ -237,9 +243,10 @@ namespace Briletec
 							currentLocalScore,
 							result =>
 							{
-								// The reload resets isRefreshAfterScoreUpdate to false, so the
-								// retry guard only covers this single round trip.
+								// The reload resets isRefreshAfterScoreUpdate to false, so it is
+								// set again once the reload has started.
 								LoadLeaderboard(leaderboardToLoad.LeaderboardId, currentLocalScore);
+								isRefreshAfterScoreUpdate = true;
 							},
 							result => { LoadLeaderboardFailed(); }
 						);
