@@ -218,8 +218,8 @@ namespace Briletec
         }
 
         /// <summary>
-        /// Quests absent from the save keep their default OPEN status. Unknown quest ids are
-        /// skipped, but an unknown spot id gives a null list here.
+        /// Quests absent from the save keep their default OPEN status. Unknown quest ids and
+        /// unknown spot ids are skipped.
         /// </summary>
         public override void FillFromPO(QuestServicePO po)
         {
@@ -232,6 +232,8 @@ namespace Briletec
                 List<QuestPO> questPOList = spotQuestEntry.Value;
 
                 QuestListVO questListVO = GetQuestListForSpot(spotId);
+                if (questListVO == null)
+                    continue;
 
                 foreach (QuestPO questPO in questPOList)
                 {
