@@ -13,7 +13,7 @@ namespace Briletec
     {
       gameObject.SetActive(false);
       InGameNotificationType = InGameNotificationType.SHIP_UPGRADE;
-      counterText = GetComponentInChildren<TextMeshProUGUI>();
+      counterText = GetComponentInChildren<TextMeshProUGUI>(true);
     }
 
     protected override void RefreshBadge()
