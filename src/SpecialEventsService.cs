@@ -77,7 +77,7 @@ namespace Briletec
                 {
                     StartEvent(specialEvent);
                 }
-                else
+                else if (GetRunningEvent(specialEvent.EventType) == null)
                 {
                     timerService.DeleteTimer(GetTimerId(specialEvent));
                 }
