@@ -42,7 +42,7 @@ namespace Briletec
         protected override void Awake()
         {
             base.Awake();
-            spotQuestNotificationBadgeWidget = this.GetComponentInChildren<SpotQuestNotificationBadgeWidget>();
+            spotQuestNotificationBadgeWidget = this.GetComponentInChildren<SpotQuestNotificationBadgeWidget>(true);
             onClick.AddListener(OnClick);
         }
 
