@@ -119,9 +119,8 @@ namespace Briletec
         public SpotVO GetNextLockedSpot()
         {
             SpotVO lockedSpot = null;
-            // The last spot in SpotOrder is never checked, so null is returned both when every
-            // spot is unlocked and when only the last one is locked.
-            for (int i = 0; i < BalancingValues.SpotOrder.Length - 1; i++)
+            // Null is returned only when every spot in SpotOrder is unlocked.
+            for (int i = 0; i < BalancingValues.SpotOrder.Length; i++)
             {
                 int id = BalancingValues.SpotOrder[i];
 
