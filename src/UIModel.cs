@@ -46,7 +46,7 @@ namespace Briletec
 
         public bool ArePopupsOpen()
         {
-            return ActivePopups == 0;
+            return ActivePopups > 0;
         }
     }
 }
