@@ -61,6 +61,11 @@ namespace Briletec
 
                 if (vignetteProperties.TweenTime == 0)
                 {
+                    if (this.fadeTween != null)
+                    {
+                        this.fadeTween.Kill();
+                    }
+
                     this.targetAplha = vignetteProperties.Alpha;
                     this.VignetteAlpha = this.targetAplha;
                 }
