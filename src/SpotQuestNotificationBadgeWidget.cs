@@ -28,7 +28,7 @@ namespace Briletec
     {
       gameObject.SetActive(false);
       InGameNotificationType = InGameNotificationType.QUEST_UPDATED;
-      counterText = GetComponentInChildren<TextMeshProUGUI>();
+      counterText = GetComponentInChildren<TextMeshProUGUI>(true);
     }
 
     protected override void RefreshBadge()
