@@ -25,7 +25,7 @@ namespace Briletec
     {
       gameObject.SetActive(false);
       InGameNotificationType = InGameNotificationType.TIMED_QUESTS_UPDATED;
-      counterText = GetComponentInChildren<TextMeshProUGUI>();
+      counterText = GetComponentInChildren<TextMeshProUGUI>(true);
       isInitialized = true;
     }
 
