@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Briletec.Persistence;
 using Briletec.Start;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
@@ -73,10 +77,20 @@ namespace Briletec.Tests
             Frames(3);
             string customId = Get<CustomIdService>().CustomId;
 
+            // Another version of the game also stored a part and a spot that this one does not know.
+            QuestService questService = Get<QuestService>();
+            questService.CloseQuest(questService.GetQuestListForSpot(100).QuestList[0]);
+            QuestServicePO quests = questService.GetPO();
+            string spot100 = JsonConvert.SerializeObject(quests.SpotQuests[100]);
+            quests.SpotQuests[999] = new List<QuestPO> { new QuestPO { Id = 1 } };
+            PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "QuestServicePO", JsonConvert.SerializeObject(quests) }, { "RetiredServicePO", "{}" } } }, r => { }, e => { });
+            Frames(3);
+
             NewInstall("fresh", customId);
 
             Assert.Contains("ServerData is newer. Use remote save", log.ToString());
             Assert.Equal(1234, Get<CurrencyService>().GetCurrency(CurrencyType.SC).Amount);
+            Assert.Equal(spot100, JsonConvert.SerializeObject(Get<QuestService>().GetPO().SpotQuests[100]));
             Assert.Null(Get<LessonService>().ActiveLesson);
             Assert.Equal(1234, SavedSc());
         }
