@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Briletec.Start;
+using TMPro;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -225,6 +226,12 @@ namespace Briletec.Tests
         {
             Assert.False(Ship(500).IsLocked());
             Assert.True(Ship(501).IsLocked());
+            // The map's ship badge, which switches itself off when it wakes.
+            GameObject badge = new GameObject("ShipNotificationBadge");
+            badge.SetActive(false);
+            TextMeshProUGUI counter = AddChild<TextMeshProUGUI>(badge);
+            Game.SceneContainer.Inject(badge.AddComponent<ShipNotificationBadgeWidget>());
+            badge.SetActive(true);
             Get<UnlockSpotSignal>().Fire(new UnlockSpotSignal.Parameter(101));
             foreach (var fishground in new[] { Tuple.Create(100, 1), Tuple.Create(100, 2), Tuple.Create(101, 0), Tuple.Create(101, 1) })
                 Get<UnlockFishgroundSignal>().Fire(new UnlockFishgroundSignal.Parameter(fishground.Item1, fishground.Item2));
@@ -232,6 +239,7 @@ namespace Briletec.Tests
             Assert.Equal(5, Get<SpotService>().UnlockedFishgrounds);
             Assert.False(Ship(501).IsLocked());
             Assert.True(Ship(502).IsLocked());
+            Assert.Equal(Get<InGameNotificationService>().UpgradeableShipCount.ToString(), counter.text);
             Assert.Equal(501, LastPopup<UnlockShipPopupProperties>(PopupNameEnum.UnlockShipPopup).ShipId);
         }
 
