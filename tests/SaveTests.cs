@@ -14,7 +14,7 @@ using Xunit;
 namespace Briletec.Tests
 {
     /// <summary>
-    /// Saves and account, leaderboards, name and language (issue 13, jobs 1-4).
+    /// Saves and account, leaderboards, name and language.
     /// </summary>
     public class SaveTests : GameTest, IDisposable
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Briletec.Tests
 {
     /// <summary>
-    /// Sound, notifications, rating and sharing, and the tutorial (issue 13, jobs 5-8).
+    /// Sound, notifications, rating and sharing, and the tutorial.
     /// </summary>
     public class SettingsTests : GameTest
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Briletec.Tests
 {
     /// <summary>
-    /// Issue 12, jobs 1-4: buying, boxes, limited offers, energy.
+    /// Buying, boxes, limited offers, energy.
     /// The game reads the device clock (DateTime.Now / UtcNow), which a test cannot move. Energy is
     /// given time by moving its refill clock's start back (every reading the refill makes is "now
     /// minus that start", so this is the same as the device clock moving on); a timer is let run
