@@ -34,8 +34,8 @@ namespace Briletec
 
             // Taken before any state changes, so tracking records the booster state as it was
             // during the fight.
-            bool isSlowMoAvailable = !gameplayModel.IsBoosterUsable(BoosterType.SLOWMO);
-            bool isSuperPullAvailable = !gameplayModel.IsBoosterUsable(BoosterType.SUPERPULL);
+            bool usedSlowMo = !gameplayModel.IsBoosterUsable(BoosterType.SLOWMO);
+            bool usedSuperPull = !gameplayModel.IsBoosterUsable(BoosterType.SUPERPULL);
 
             // A retry starts the next fight with reduced stamina; catch mode is kept so the same
             // fish can be fought again.
@@ -83,7 +83,7 @@ namespace Briletec
 
             playerService.CountCatchResult(parameter.Success);
 
-            trackingService.TrackCatchFish(parameter.Success, fishLevelItem.FishVO.Definition.Id, fishLevelItem.SpotId, (int)fishLevelItem.FishSizeCategory, gameplayModel.FightDifficulty, isSlowMoAvailable, isSuperPullAvailable);
+            trackingService.TrackCatchFish(parameter.Success, fishLevelItem.FishVO.Definition.Id, fishLevelItem.SpotId, (int)fishLevelItem.FishSizeCategory, gameplayModel.FightDifficulty, usedSlowMo, usedSuperPull);
 
             // Catch mode is reset only when no retry follows, so a retry keeps the current fight
             // setup.
