@@ -1,37 +1,79 @@
+using System;
 using System.Collections.Generic;
-using Briletec;
-using PlayFab.ClientModels;
-using UnityEngine;
+using Newtonsoft.Json;
 using Zenject;
 
-namespace Briletec {
-        /// <summary>
-        /// Id is the title data key this entry is read from. A version equal to one in
-        /// InvalidVersions or below MinVersion is meant to be rejected.
-        /// </summary>
-        public class TitelDataAppInfo {
-            public static readonly string Id = "AppInfo";
+namespace Briletec
+{
+    public class TitleDataService
+    {
+        public TitelDataAppInfo TitelDataAppInfo { get; private set; }
+        public TitleDataSpecialEvents TitleDataSpecialEvents { get; private set; }
 
-            public int MinVersion;
-            public List<int> InvalidVersions = new List<int>();
-        }
-
-        public class TitleDataSpecialEvents {
-            public static readonly string Id = "SpecialEvents";
-
-            public List<TitleDataEventInfo> Events;
-        }
+        [Inject]
+        TrackingService trackingService;
 
         /// <summary>
-        /// Start and End stay strings as stored in title data, so parsing them into dates is left
-        /// to the reader.
+        /// A null dictionary returns before either property is assigned, so values from an earlier
+        /// parse are kept; a non-null dictionary always overwrites both, possibly with null.
         /// </summary>
-        public class TitleDataEventInfo {
-            public int Id;
-            public int Inst;
-            public string Start;
-            public string End;
-            public bool IsOver;
-            public string EventInfo;
+        public void ParseTitleData(Dictionary<string, string> titleData)
+        {
+            if (titleData == null) return;
+
+            TitelDataAppInfo = ParseAppInfo(titleData);
+            TitleDataSpecialEvents = ParseSpecialEvents(titleData);
         }
+
+        /// <summary>
+        /// Returns null when the key is absent or the JSON fails to parse; a parse failure is only
+        /// reported to tracking, never rethrown.
+        /// </summary>
+        TitelDataAppInfo ParseAppInfo(Dictionary<string, string> titleData)
+        {
+            TitelDataAppInfo ret = null;
+            string json;
+            // TryGetValue leaves json null on a missing key, which the null check below relies on.
+            titleData.TryGetValue(TitelDataAppInfo.Id, out json);
+
+            if (json != null)
+            {
+                try
+                {
+                    ret = JsonConvert.DeserializeObject<TitelDataAppInfo>(json);
+                }
+                catch (Exception)
+                {
+                    trackingService.TrackException("ParseAppInfo");
+                }
+            }
+
+            return ret;
+        }
+
+        /// <summary>
+        /// Same contract as ParseAppInfo: null on a missing key or bad JSON, with the failure
+        /// tracked rather than thrown.
+        /// </summary>
+        TitleDataSpecialEvents ParseSpecialEvents(Dictionary<string, string> titleData)
+        {
+            TitleDataSpecialEvents ret = null;
+            string json;
+            titleData.TryGetValue(TitleDataSpecialEvents.Id, out json);
+
+            if (json != null)
+            {
+                try
+                {
+                    ret = JsonConvert.DeserializeObject<TitleDataSpecialEvents>(json);
+                }
+                catch (Exception)
+                {
+                    trackingService.TrackException("ParseSpecialEvents");
+                }
+            }
+
+            return ret;
+        }
+    }
 }
