@@ -90,8 +90,8 @@ namespace Briletec
             RewardImage.sprite = iconFactory.CreateItemIcon(activityChestService.Reward);
             // Max is set before value because the slider clamps value to max; e.g. counter 8
             // against an old max of 5 would show 5.
-            Progressbar.maxValue = (float)activityChestService.AmountForReward;
-            Progressbar.value = (float)activityChestService.ActivityChestCounter;
+            Progressbar.maxValue = activityChestService.AmountForReward;
+            Progressbar.value = activityChestService.ActivityChestCounter;
             ProgressText.text = L10N.GetTextId("Common_CounterWithMax", activityChestService.ActivityChestCounter, activityChestService.AmountForReward);
             InfoText.text = activityChestService.IsReadyToCollect() ? L10N.GetTextId("ActivityChestPanel_ReadyToCollect") : L10N.GetTextId("ActivityChestPanel_FishToOpen");
 

@@ -73,8 +73,7 @@ namespace Briletec
             // The size factor tables are indexed by the category's integer value.
             float sizeFactor = BalancingValues.FISH_XP_SIZE_FACTOR[(int) fishSizeCategory];
             float levelFactor = GetFishUpgradeDefinition(level).XpGainFactor;
-            int result = Mathf.RoundToInt(Definition.BaseXpGain * sizeFactor * levelFactor);
-            return (result);
+            return Mathf.RoundToInt(Definition.BaseXpGain * sizeFactor * levelFactor);
         }
 
         public float GetAvarageXpGain(int level)
@@ -95,8 +94,7 @@ namespace Briletec
         {
             float sizeFactor = BalancingValues.FISH_SELL_SIZE_FACTOR[(int) fishSizeCategory];
             float levelFactor = GetFishUpgradeDefinition(level).ScGainFactor;
-            int result = Mathf.RoundToInt(Definition.BaseScGain * sizeFactor * levelFactor);
-            return (result);
+            return Mathf.RoundToInt(Definition.BaseScGain * sizeFactor * levelFactor);
         }
 
         public float GetAvarageScValue(int level)
@@ -119,8 +117,7 @@ namespace Briletec
         public float GetFFF(FishSizeCategoryEnum fishSizeCategory, int level)
         {
             float sizeFactor = BalancingValues.FISH_STRENGTH_SIZE_FACTOR[(int) fishSizeCategory];
-            float result = Definition.BaseStrength * sizeFactor;
-            return (result);
+            return Definition.BaseStrength * sizeFactor;
         }
 
         public float GetCatchChance(FishSizeCategoryEnum fishSizeCategory, float equipmentSetPower)

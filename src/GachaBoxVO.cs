@@ -245,14 +245,12 @@ namespace Briletec
 
         private int RollBooster(System.Random rand, BoxItem boxItem)
         {
-            var result = RandomHelper.WeightedRandom(rand,boxItem.BoosterTypeDistribution.IdList);
-            return (result);
+            return RandomHelper.WeightedRandom(rand,boxItem.BoosterTypeDistribution.IdList);
         }
 
         private RarityEnum RollRarity(System.Random rand, BoxItem boxItem)
         {
-            var result = (RarityEnum) RandomHelper.WeightedRandom(rand,boxItem.RarityDistribution.IdList);
-            return (result);
+            return (RarityEnum) RandomHelper.WeightedRandom(rand,boxItem.RarityDistribution.IdList);
         }
 
         private EnvironmentCategoryEnum RollEnvironmentCategory(System.Random rand,
@@ -265,8 +263,7 @@ namespace Briletec
                 environmentList = RemoveLockedEnvironments(boxItem.EnvironmentTypeDistribution.IdList, plusLockedAmonnt);
             }
 
-            var result = (EnvironmentCategoryEnum) RandomHelper.WeightedRandom(rand,environmentList);;
-            return (result);
+            return (EnvironmentCategoryEnum) RandomHelper.WeightedRandom(rand,environmentList);
         }
 
         private List<int> RemoveLockedEnvironments(List<int> idList, int plusLockedAmonnt=0)

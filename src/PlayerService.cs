@@ -192,7 +192,7 @@ namespace Briletec
         {
             var total = GetTotalCatchCount();
             // With no catches the ratio is taken as 1, so the rate starts at 1000.
-            var divider = (total == 0) ? 1 : (float) catchSuccessCount / (float) total;
+            var divider = (total == 0) ? 1 : (float) catchSuccessCount / total;
             // The rate is per mille, so 3 successes in 4 catches gives 750.
             return Mathf.RoundToInt((divider) * 1000);
         }

@@ -193,8 +193,7 @@ namespace Briletec
 
         public override SpecialEventsServicePO GetPO()
         {
-            SpecialEventsServicePO po = new SpecialEventsServicePO();
-            return po;
+            return new SpecialEventsServicePO();
         }
 
         public override void FillWithDefaults()

@@ -295,7 +295,7 @@ namespace Zenject
             {
                 prefab.SetActive(false);
             }
-            GameObject clone = (GameObject)Object.Instantiate(prefab);
+            GameObject clone = Object.Instantiate(prefab);
             if (wasActive)
             {
                 prefab.SetActive(true);
