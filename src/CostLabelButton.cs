@@ -85,8 +85,8 @@ namespace Briletec
         public void SetInteractable(bool isInteractable)
         {
             interactable = isInteractable;
-            // Parts are swapped for the disabled text only when a disabled string was given;
-            // without one, only colours change.
+            // Parts are swapped for the disabled text when a disabled string was given, or back
+            // when they are still hidden from an earlier one; otherwise only colours change.
             if(!string.IsNullOrEmpty(disabledString) || (isInteractable && !costText.gameObject.activeSelf))
             {
                 iconImage.gameObject.SetActive(isInteractable);
