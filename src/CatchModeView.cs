@@ -22,11 +22,11 @@ namespace Briletec
         {
             // The prefab name comes from the enum member's name, so each location needs a matching
             // "CatchModeTheme_" prefab; otherwise no theme is placed.
-            GameObject obj2 = this.prefabFactory.Create("ui", "CatchModeTheme_" + environmentCategory);
-            if (obj2 != null)
+            GameObject theme = this.prefabFactory.Create("ui", "CatchModeTheme_" + environmentCategory);
+            if (theme != null)
             {
                 // False keeps the prefab's local layout relative to ThemeLayer.
-                obj2.transform.SetParent(this.ThemeLayer.transform, false);
+                theme.transform.SetParent(this.ThemeLayer.transform, false);
             }
         }
 
