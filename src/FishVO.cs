@@ -124,8 +124,8 @@ namespace Briletec
         {
             // Power divided by power plus fish strength. Example: power 30 against strength 10
             // gives 0.75. The result is held between 10% and 80%.
-            float f1 = equipmentSetPower / (equipmentSetPower + GetFFF(fishSizeCategory));
-            return (Mathf.Clamp(f1, 0.1f, 0.8f));
+            float catchChance = equipmentSetPower / (equipmentSetPower + GetFFF(fishSizeCategory));
+            return (Mathf.Clamp(catchChance, 0.1f, 0.8f));
         }
 
         #endregion
