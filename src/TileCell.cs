@@ -58,10 +58,10 @@ namespace Briletec {
             get { return isOpened; }
             set {
                 isOpened = value;
-                // Both skins are hidden whatever value is set. Setting false does not bring the
-                // cover back.
-                SkinClickable.SetActive(false);
-                SkinCovered.SetActive(false);
+                // An opened tile hides both skins; a closed one shows the skin its clickable flag
+                // asks for.
+                SkinClickable.SetActive(!isOpened && isClickable);
+                SkinCovered.SetActive(!isOpened && !isClickable);
             }
         }
 

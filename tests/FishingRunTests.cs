@@ -183,6 +183,7 @@ namespace Briletec.Tests
             OpenSpot();
             Assert.Same(spot, model.ActiveSpotVO);
             Assert.Equal(BalancingValues.COLUMNS * BalancingValues.ROWS, Grid.Tiles.TileMap.Elements.Length);
+            Assert.All(Grid.Tiles.TileMap.Elements, t => Assert.True(t.SkinCovered.activeSelf && !t.SkinClickable.activeSelf));
 
             int energy = Currency(CurrencyType.ENERGY);
             GeneratedLevel level = Cast();
